@@ -15,7 +15,7 @@ public class MenuController : MonoBehaviour, IPointerEnterHandler, IPointerExitH
     [SerializeField] private GameObject playButton, creditsButton, exitButton;
     [SerializeField] private AudioClip[] ac;
     [SerializeField] private AudioSource audioSource;
-    private Button startGameButton, creditsGameButton, exitGameButton;
+    private UnityEngine.UI.Button startGameButton, creditsGameButton, exitGameButton;
     private ColorBlock cb;
     private GameObject defaultButton;
     public static bool buttonPressed;
@@ -36,9 +36,9 @@ public class MenuController : MonoBehaviour, IPointerEnterHandler, IPointerExitH
         Cursor.lockState = CursorLockMode.Locked;
 
         defaultButton = playButton;
-        startGameButton = playButton.GetComponent<Button>();
-        creditsGameButton = creditsButton.GetComponent<Button>();
-        exitGameButton = exitButton.GetComponent<Button>();
+        startGameButton = playButton.GetComponent<UnityEngine.UI.Button>();
+        creditsGameButton = creditsButton.GetComponent<UnityEngine.UI.Button>();
+        exitGameButton = exitButton.GetComponent<UnityEngine.UI.Button>();
 
         cb = startGameButton.colors;
 
