@@ -22,7 +22,7 @@ public class Secuencer : MonoBehaviour
             TurnOnParallelLights();
         }
         // Removes only this component, and the lights stay on.
-        if (index >= lucecitasGroupTwo.Length) {
+        if (groupOneReady && index >= lucecitasGroupTwo.Length) {
             Destroy(this);
         }
     }
