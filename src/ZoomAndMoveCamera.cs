@@ -24,11 +24,12 @@ public class ZoomAndMoveCamera : MonoBehaviour {
 
     IEnumerator ZoomAndMove() {
         Vector3 target = new Vector3(otto.transform.position.x, otto.transform.position.y, cinemachine.transform.position.z);
-        // As in OttoZoneTriggerer, both speeds are distances per frame.
+        // As in OttoZoneTriggerer, both speeds are distances per frame. Each step waits a frame
+        // first, so every Start (OttoZoneTriggerer's keeps the lens size) sees the scene's lens.
         while (cinemachine.transform.position != target || cinemachine.m_Lens.OrthographicSize != orthographicSize) {
+            yield return null;
             cinemachine.transform.position = Vector3.MoveTowards(cinemachine.transform.position, target, moveSpeed);
             cinemachine.m_Lens.OrthographicSize = Mathf.MoveTowards(cinemachine.m_Lens.OrthographicSize, orthographicSize, zoomSpeed);
-            yield return null;
         }
         cinemachine.m_Follow = otto.transform;
         if (onZoomEnded != null) {
