@@ -44,10 +44,13 @@ public class ConnectorsController : MonoBehaviour
         for(int i = 0; i < cableEmissions.Count; i++){
             cableEmissions[i].enabled = true;
         }
+        if (cableJoint != null) {
+            cableJoint.Event_ActivateOneInput();
+        }
     }
 
     public void ActivateCableEmissions(){
-        // The immediate path lights everything in one call and does not notify cableJoint.
+        // The immediate path lights everything in one call, then notifies cableJoint as well.
         if (iDontWannaWait) {
             simpleActiveCableEmissions();
         } else {

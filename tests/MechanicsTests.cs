@@ -156,16 +156,14 @@ public class MechanicsTests : SceneTest
         UnityEvent output = new UnityEvent();
         output.AddListener(() => fired++);
         CableJoint joint = Level.Add<CableJoint>(go, "input", new bool[2], "output", new[] { output });
-        ConnectorsController cable = Cable(joint, false), quick = Cable(null, true);
+        ConnectorsController cable = Cable(joint, false), quick = Cable(joint, true);
         Level.Run(1);
         cable.ActivateCableEmissions();
         quick.ActivateCableEmissions();
-        Assert.Equal("1011", Lit());
+        Assert.Equal(("1011", true, false), (Lit(), joint.input[0], joint.input[1]));
         Level.Run(1);
-        Assert.Equal(("1111", false), (Lit(), joint.input[0]));
+        Assert.Equal(("1111", 0), (Lit(), fired));
         Level.Run(1);
-        Assert.Equal(0, fired);
-        joint.Event_ActivateOneInput();
         Assert.Equal(1, fired);
         foreach (string tag in new[] { "Ground", "MainCamera", "Untagged" }) {
             Level.Make(tag, 9, 9).AddComponent<BoxCollider2D>().tag = tag;
