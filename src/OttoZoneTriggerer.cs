@@ -26,6 +26,9 @@ public class OttoZoneTriggerer : MonoBehaviour {
 
     void OnTriggerEnter2D(Collider2D col) {
         if (col.tag == "TriggerZone") {
+            // Transitions still running from the last enter or exit stop, so they don't fight the
+            // new ones.
+            StopAllCoroutines();
             if (col.GetComponent<TriggerZone>().staticPosition == true) {
                 StartCoroutine(ChangeTarget(null, col.GetComponent<TriggerZone>().position, col.GetComponent<TriggerZone>().transitionSpeed));
             }
@@ -47,8 +50,7 @@ public class OttoZoneTriggerer : MonoBehaviour {
 
     void OnTriggerExit2D(Collider2D col) {
         if(col.tag == "TriggerZone") {
-            // Coroutines started on enter are not stopped, so an enter and exit close together run
-            // competing transitions on the same values.
+            StopAllCoroutines();
             StartCoroutine (ChangeTarget(gameObject, this.transform, col.GetComponent<TriggerZone>().transitionSpeed));
             StartCoroutine (ChangeZoom(defaultOrthoSize, col.GetComponent<TriggerZone>().zoomSpeed));
             StartCoroutine (ChangeOffSet(0.5f, 0.5f, col.GetComponent<TriggerZone>().offsetSpeed));

@@ -44,6 +44,15 @@ public class CameraPauseTests : SceneTest
         return zone;
     }
 
+    // Otto steps into the zone and straight back out, then the transitions have six seconds.
+    void InAndOut()
+    {
+        Level.Press("Horizontal");
+        level.Settle();
+        Level.Press("Horizontal", -1);
+        Level.Run(300);
+    }
+
     // One press of Cancel, let go for a frame so that the next press is a new one.
     static void Cancel()
     {
@@ -119,12 +128,15 @@ public class CameraPauseTests : SceneTest
         Assert.Same(level.otto.transform, vcam.m_Follow);
         Assert.Equal(8, vcam.m_Lens.OrthographicSize);
         Assert.Null(confiner.m_BoundingShape2D);
+        zone.transitionSpeed = 0.05f;
+        InAndOut();
+        Assert.Equal((new Vector3(0, 0, -10), level.otto.transform), (level.cam.transform.position, vcam.m_Follow));
     }
 
     [Fact]
     public void AZoneWithAnOffsetEasesItInAndBackWhileFollowingOtto()
     {
-        Zone("offsetX", 0.7f, "offsetSpeed", 8.5f);
+        TriggerZone zone = Zone("offsetX", 0.7f, "offsetSpeed", 8.5f);
         CinemachineFramingTransposer framing = vcam.GetCinemachineComponent<CinemachineFramingTransposer>();
         level.EndIntro();
         Level.Press("Horizontal");
@@ -139,6 +151,9 @@ public class CameraPauseTests : SceneTest
         Level.Press("Horizontal", -1);
         Level.Run(30);
         Assert.Equal(0.5f, framing.m_ScreenX);
+        Level.Set(zone, "offsetX", 0.35f, "offsetY", 0.62f, "offsetSpeed", 1f, "changeZoom", true, "orthographicSize", 6f, "zoomSpeed", 0.01f);
+        InAndOut();
+        Assert.Equal((0.5f, 0.5f, 8f), (framing.m_ScreenX, framing.m_ScreenY, vcam.m_Lens.OrthographicSize));
     }
 
     [Fact]
