@@ -62,15 +62,14 @@ public class DoTweenBridge : MonoBehaviour
         if(littleBridges == true){
             sections[bridgeSectionsCounter].gameObject.GetComponent<SpriteRenderer>().enabled = true;
         }
+        int section = bridgeSectionsCounter;
         // finalPosition needs an entry for every section, and only its y component is used.
         sections[bridgeSectionsCounter].transform.DOMoveY(finalPosition[bridgeSectionsCounter].y, duration)
             .SetEase(ease)
                 .OnComplete(() => {
-                    // This callback reads bridgeSectionsCounter when the tween ends, not the value
-                    // it had when the tween started.
+                    // The section this tween raised, as the counter stood when it started.
                     if(littleBridges == true){
-                        sections[bridgeSectionsCounter-1].GetComponent<BoxCollider2D>().enabled = true;
-                    sections[bridgeSectionsCounter-2].GetComponent<BoxCollider2D>().enabled = true;
+                        sections[section].GetComponent<BoxCollider2D>().enabled = true;
                 }
 
                 });

@@ -64,17 +64,17 @@ public class Door : MonoBehaviour {
             StartCoroutine("WaitAndDisableCollider");
         }
         else {
-            // Closing flips the collider at once rather than setting it true, so it relies on the
-            // collider being off while open.
-            col.enabled = !col.enabled;
+            // Closing makes the collider solid at once.
+            col.enabled = true;
         }
     }
 
     IEnumerator WaitAndDisableCollider() {
         yield return new WaitForSeconds(delayToOpen);
-        // Toggles rather than sets, so a close within delayToOpen of an open inverts the collider
-        // state.
-        col.enabled = !col.enabled;
+        // A door closed meanwhile stays solid.
+        if (isOpen) {
+            col.enabled = false;
+        }
     }
 
     void PlaySound() {

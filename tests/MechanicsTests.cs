@@ -191,6 +191,11 @@ public class MechanicsTests : SceneTest
         Assert.False(wall.enabled);
         door.Event_OpenToggle();
         Assert.Equal((false, false, true, true, true, true), (door.isOpen, IsOpen(door), IsOpen(child), wall.enabled, audio.isPlaying, audio.clip != opening));
+        door.Event_OpenToggle();
+        door.Event_OpenToggle();
+        Assert.True(wall.enabled);
+        Level.Run(110);
+        Assert.True(wall.enabled);
     }
 
     [Fact]
@@ -215,9 +220,9 @@ public class MechanicsTests : SceneTest
         Assert.False(audio.isPlaying);
     }
 
-    DoTweenBridge Bridge(bool little, float between, float duration)
+    DoTweenBridge Bridge(bool little, float between, float duration, int count = 2)
     {
-        for (int i = 0; i < 2; i++) {
+        for (int i = 0; i < count; i++) {
             sections.Add(Level.Make("Section", 5 + i, 0));
             if (little) {
                 parts.Add(sections[i].AddComponent<SpriteRenderer>());
@@ -227,7 +232,7 @@ public class MechanicsTests : SceneTest
         }
         GameObject go = Level.Make("Bridge", 5, 0);
         Level.Add<AudioSource>(go, "clip", Level.Silence());
-        DoTweenBridge bridge = Level.Add<DoTweenBridge>(go, "sections", sections, "finalPosition", new List<Vector3> { new Vector3(5, 2), new Vector3(6, 3) },
+        DoTweenBridge bridge = Level.Add<DoTweenBridge>(go, "sections", sections, "finalPosition", new List<Vector3> { new Vector3(5, 2), new Vector3(6, 3), new Vector3(7, 4) },
             "littleBridges", little, "timeBetweenBridges", between, "duration", duration, "ease", Ease.Linear, "fullBridgeSound", little ? null : Level.Silence());
         Level.Run(1);
         return bridge;
@@ -254,11 +259,11 @@ public class MechanicsTests : SceneTest
     [Fact]
     public void LittleBridgesShowAndBindSections()
     {
-        DoTweenBridge bridge = Bridge(true, 0.1f, 0.3f);
+        DoTweenBridge bridge = Bridge(true, 0.1f, 0.3f, 3);
         bridge.StartLittleBridgeCreation();
         Level.Run(2);
-        Assert.Equal(("1000", true), (Lit(), bridge.GetComponent<AudioSource>().isPlaying));
+        Assert.Equal(("100000", true), (Lit(), bridge.GetComponent<AudioSource>().isPlaying));
         Level.Run(30);
-        Assert.Equal("1111", Lit());
+        Assert.Equal("111111", Lit());
     }
 }
