@@ -8,7 +8,7 @@ public class FlipFlop : MonoBehaviour
     SpriteRenderer spriteRenderer;
     bool lookingleft;
 
-    bool canMove;
+    bool canMove = true;
 
     // Start is called before the first frame update
     void Start()

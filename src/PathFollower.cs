@@ -5,11 +5,7 @@ public class PathFollower : MonoBehaviour
 	[SerializeField] private GameObject objectToMove;
 	[SerializeField] private float moveSpeed;
 	private GameObject[] PathNode;
-	/// <summary>
-	/// Static, so every PathFollower shares one target; several active followers overwrite each
-	/// other's node.
-	/// </summary>
-	static private Vector3 currentPositionHolder;
+	private Vector3 currentPositionHolder;
 	public int currentNode;
 
 	private void Start () 

@@ -90,6 +90,8 @@ public class PiecesTests : SceneTest
         PathFollower path = With<PathFollower>("Path", 0, 0, "objectToMove", thing, "moveSpeed", 10f);
         Level.Make("Node", 1, 0).transform.parent = path.transform;
         Level.Make("Node", 1, 2).transform.parent = path.transform;
+        GameObject other = Level.Make("Other", 0, 0);
+        Level.Make("Node", -3, 0).transform.parent = With<PathFollower>("Path", 0, 0, "objectToMove", other, "moveSpeed", 10f).transform;
         Level.Run(1);
         Assert.Equal(new Vector3(0.2f, 0, 5), thing.transform.position);
         Level.RunUntil(() => thing.transform.position.x >= 1);
@@ -97,10 +99,11 @@ public class PiecesTests : SceneTest
         Level.Run(50);
         Assert.Equal(new Vector3(1, 2, 5), thing.transform.position);
         Assert.Equal(1, path.currentNode);
+        Assert.Equal(new Vector3(-3, 0), other.transform.position);
     }
 
     [Fact]
-    public void FlipFlopFacesRightOnAnyKeyButAJustReleasedA()
+    public void FlipFlopFacesLeftOnReleasingAAndRightOnAnyOtherKey()
     {
         SpriteRenderer sprite = With<FlipFlop>("Sprite", 0, 0).GetComponent<SpriteRenderer>();
         sprite.flipX = true;
@@ -108,7 +111,6 @@ public class PiecesTests : SceneTest
         Input.SetKey(KeyCode.D, true);
         Level.Run(1);
         Assert.False(sprite.flipX);
-        sprite.flipX = true;
         Input.SetKey(KeyCode.A, false);
         Level.Run(1);
         Assert.True(sprite.flipX);
