@@ -13,6 +13,7 @@ public class OttoZoneTriggerer : MonoBehaviour {
     CinemachineConfiner cinemachineConfiner;
     Vector3 vectorZero = Vector3.zero;
     float defaultOrthoSize;
+    Coroutine targetTransition, zoomTransition, offsetTransition;
 
     void Start() {
         cinemachine = cam.GetComponent<CinemachineVirtualCamera>();
@@ -26,21 +27,18 @@ public class OttoZoneTriggerer : MonoBehaviour {
 
     void OnTriggerEnter2D(Collider2D col) {
         if (col.tag == "TriggerZone") {
-            // Transitions still running from the last enter or exit stop, so they don't fight the
-            // new ones.
-            StopAllCoroutines();
             if (col.GetComponent<TriggerZone>().staticPosition == true) {
-                StartCoroutine(ChangeTarget(null, col.GetComponent<TriggerZone>().position, col.GetComponent<TriggerZone>().transitionSpeed));
+                Restart(ref targetTransition, ChangeTarget(null, col.GetComponent<TriggerZone>().position, col.GetComponent<TriggerZone>().transitionSpeed));
             }
             else {
                 // 0.5 is the centred screen position; the offset is animated only when the zone
                 // asks for something else.
                 if ((col.GetComponent<TriggerZone>().offsetX != 0.5f) || (col.GetComponent<TriggerZone>().offsetY != 0.5f)) {
-                    StartCoroutine(ChangeOffSet(col.GetComponent<TriggerZone>().offsetX, col.GetComponent<TriggerZone>().offsetY, col.GetComponent<TriggerZone>().offsetSpeed));
+                    Restart(ref offsetTransition, ChangeOffSet(col.GetComponent<TriggerZone>().offsetX, col.GetComponent<TriggerZone>().offsetY, col.GetComponent<TriggerZone>().offsetSpeed));
                 }
             }
             if (col.GetComponent<TriggerZone>().changeZoom) {
-                StartCoroutine(ChangeZoom(col.GetComponent<TriggerZone>().orthographicSize, col.GetComponent<TriggerZone>().zoomSpeed));
+                Restart(ref zoomTransition, ChangeZoom(col.GetComponent<TriggerZone>().orthographicSize, col.GetComponent<TriggerZone>().zoomSpeed));
             }
             if (col.GetComponent<TriggerZone>().hasConfiner) {
                 cinemachineConfiner.m_BoundingShape2D = col.GetComponent<TriggerZone>().collider;
@@ -50,14 +48,22 @@ public class OttoZoneTriggerer : MonoBehaviour {
 
     void OnTriggerExit2D(Collider2D col) {
         if(col.tag == "TriggerZone") {
-            StopAllCoroutines();
-            StartCoroutine (ChangeTarget(gameObject, this.transform, col.GetComponent<TriggerZone>().transitionSpeed));
-            StartCoroutine (ChangeZoom(defaultOrthoSize, col.GetComponent<TriggerZone>().zoomSpeed));
-            StartCoroutine (ChangeOffSet(0.5f, 0.5f, col.GetComponent<TriggerZone>().offsetSpeed));
+            Restart(ref targetTransition, ChangeTarget(gameObject, this.transform, col.GetComponent<TriggerZone>().transitionSpeed));
+            Restart(ref zoomTransition, ChangeZoom(defaultOrthoSize, col.GetComponent<TriggerZone>().zoomSpeed));
+            Restart(ref offsetTransition, ChangeOffSet(0.5f, 0.5f, col.GetComponent<TriggerZone>().offsetSpeed));
             if (cinemachineConfiner.m_BoundingShape2D != null) {
                 cinemachineConfiner.m_BoundingShape2D = null;
             }
         }
+    }
+
+    // A new transition stops only the one of its own kind still running, so an enter and an exit
+    // close together don't fight over the same value.
+    void Restart(ref Coroutine running, IEnumerator transition) {
+        if (running != null) {
+            StopCoroutine(running);
+        }
+        running = StartCoroutine(transition);
     }
 
     /// <summary>

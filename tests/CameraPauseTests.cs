@@ -39,6 +39,7 @@ public class CameraPauseTests : SceneTest
     {
         GameObject z = Level.Make("Zone", 2, 0);
         z.tag = "TriggerZone";
+        z.layer = 2;
         TriggerZone zone = Level.Add<TriggerZone>(z, fields);
         zone.collider = Level.Add<BoxCollider2D>(z, "isTrigger", true);
         return zone;
@@ -154,6 +155,23 @@ public class CameraPauseTests : SceneTest
         Level.Set(zone, "offsetX", 0.35f, "offsetY", 0.62f, "offsetSpeed", 1f, "changeZoom", true, "orthographicSize", 6f, "zoomSpeed", 0.01f);
         InAndOut();
         Assert.Equal((0.5f, 0.5f, 8f), (framing.m_ScreenX, framing.m_ScreenY, vcam.m_Lens.OrthographicSize));
+    }
+
+    [Fact]
+    public void AZoneEnteredWhileTheCameraGoesBackToOttoLeavesTheReturnAndTheZoomBackRunning()
+    {
+        for (int x = 2; x <= 8; x++) level.Ground(x, 0);
+        Zone("staticPosition", true, "position", Level.Make("Spot", 2, 6).transform, "transitionSpeed", 0.05f,
+            "changeZoom", true, "orthographicSize", 4f, "zoomSpeed", 0.02f);
+        Zone("offsetX", 0.7f, "offsetSpeed", 1f, "transitionSpeed", 0.05f, "zoomSpeed", 0.02f).transform.position = new Vector3(5, 0);
+        level.EndIntro();
+        for (int i = 0; i < 4; i++) {
+            Level.Press("Horizontal");
+            level.Settle();
+        }
+        Level.Run(600);
+        Assert.Equal((new Vector3(4, 0, -10), level.otto.transform), (level.cam.transform.position, vcam.m_Follow));
+        Assert.Equal((0.7f, 8f), (vcam.GetCinemachineComponent<CinemachineFramingTransposer>().m_ScreenX, vcam.m_Lens.OrthographicSize));
     }
 
     [Fact]

@@ -279,6 +279,7 @@ namespace UnityEngine
         }
 
         public void StopCoroutine(string methodName) { PlayerLoop.coroutines.RemoveAll(c => c.owner == this && c.methodName == methodName); }
+        public void StopCoroutine(Coroutine routine) { PlayerLoop.coroutines.Remove(routine); }
         public void StopAllCoroutines() { PlayerLoop.coroutines.RemoveAll(c => c.owner == this); }
     }
 
