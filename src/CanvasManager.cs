@@ -26,7 +26,8 @@ public class CanvasManager : MonoBehaviour {
         canvasGroup.alpha = 1;
         ButtonPress.onAllWASDPressed += CallFadeOut;
         ButtonPress.onAllArrowsPressed += CallFadeOut;
-        // Static events keep these subscriptions until they are removed, which the fades below do.
+        // Static events keep these subscriptions until they are removed, which the fades below and
+        // OnDestroy do.
         Otto.onBoxGrabbed += this.CallFadeOut;
         ZoomAndMoveCamera.onZoomEnded += CallFadeIn;
         foreach (CanvasGroup button in grabBoxButtons) {
@@ -34,10 +35,18 @@ public class CanvasManager : MonoBehaviour {
         }
     }
 
+    void OnDestroy() {
+        ButtonPress.onAllWASDPressed -= CallFadeOut;
+        ButtonPress.onAllArrowsPressed -= CallFadeOut;
+        Otto.onBoxGrabbed -= this.CallFadeOut;
+        ZoomAndMoveCamera.onZoomEnded -= CallFadeIn;
+    }
+
     void CallFadeIn() {
         // Unsubscribing means only the first zoom end fades the hints in; Event_ShowGrabButton
         // calls this directly for the grab hints.
         ZoomAndMoveCamera.onZoomEnded -= CallFadeIn;
+        StopCoroutine("FadeOut");
         StartCoroutine("FadeIn");
     }
     public void CallFadeOut() {

@@ -223,6 +223,20 @@ public class CameraPauseTests : SceneTest
     }
 
     [Fact]
+    public void ARestartBeforeTheHintsFadeLeavesTheNewLevelsIntroAndHintsWorking()
+    {
+        Canvas();
+        level.pause.RestartLevel();
+        Level.Run(1);
+        level = new Level();
+        Canvas();
+        level.EndIntro();
+        Hints(1, 2, 3);
+        foreach (KeyCode k in new[] { KeyCode.W, KeyCode.A, KeyCode.S, KeyCode.D }) Input.SetKey(k, true);
+        Hints(0, 2, 3);
+    }
+
+    [Fact]
     public void FromACheckpointTheCanvasSwitchesItselfOff()
     {
         MenuController.checkpoint = 1;

@@ -268,8 +268,10 @@ namespace UnityEngine
         Coroutine Run(IEnumerator routine, string methodName)
         {
             if (routine == null) return null;
-            if (destroyed || !gameObject.activeInHierarchy) {
-                Debug.Log("Coroutine couldn't be started because " + name + " is inactive or destroyed.");
+            // As the engine does for any call on a destroyed object.
+            if (destroyed) throw new NullReferenceException("The " + GetType().Name + " has been destroyed.");
+            if (!gameObject.activeInHierarchy) {
+                Debug.Log("Coroutine couldn't be started because " + name + " is inactive.");
                 return null;
             }
             Coroutine c = new Coroutine { owner = this, routine = routine, methodName = methodName, startFrame = PlayerLoop.frameCount };

@@ -88,13 +88,17 @@ namespace UnityEngine
                     }
                     go.transform.parent = null;
                     foreach (Transform t in all) {
-                        foreach (Component c in t.gameObject.components) c.destroyed = true;
+                        foreach (Component c in t.gameObject.components) {
+                            if (c.awoken) c.Message("OnDestroy");
+                            c.destroyed = true;
+                        }
                         t.gameObject.destroyed = true;
                         gameObjects.Remove(t.gameObject);
                     }
                 }
                 else if (obj is Component c) {
                     if (c.gameObject.activeInHierarchy) c.Deactivate();
+                    if (c.awoken) c.Message("OnDestroy");
                     c.destroyed = true;
                     c.gameObject.components.Remove(c);
                 }
@@ -109,7 +113,7 @@ namespace UnityEngine
             }
         }
 
-        // Host side: destroys everything at once (with OnDisable, as a scene unload does) and clears input, time and engine state, so each
+        // Host side: destroys everything at once (with OnDisable and OnDestroy, as a scene unload does) and clears input, time and engine state, so each
         // test starts from an empty scene.
         public static void Reset()
         {
