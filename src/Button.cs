@@ -35,6 +35,10 @@ public class Button : MonoBehaviour {
 
     void Update() {
         if ((box != null) && (isActive == false)) {
+            // A carrier that has let go of the box holds it no longer.
+            if ((otto != null) && (box.transform.parent != otto.transform)) {
+                otto = null;
+            }
             if (otto == null) {
                 // With no carrier left, the box is forced exactly onto the button so the exact
                 // equality check below can pass.

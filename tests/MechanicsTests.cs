@@ -123,6 +123,22 @@ public class MechanicsTests : SceneTest
     }
 
     [Fact]
+    public void ABoxDroppedOffCentreInTheButtonSnapsOntoIt()
+    {
+        Row(2);
+        Box box = level.Box(1, 0);
+        // Taller than its tile, so a box on the tile below touches it.
+        level.PressureButton(2, 1, () => fired++).GetComponent<BoxCollider2D>().size = new Vector2(1, 1.2f);
+        level.EndIntro();
+        Input.SetAxis("Grab", 1);
+        Level.Run(2);
+        Level.Press("Horizontal");
+        Input.SetAxis("Grab", 0);
+        level.Settle();
+        Assert.Equal((new Vector3(2, 1), 6), (box.transform.position, box.status));
+    }
+
+    [Fact]
     public void ABoxOnTheButtonAtStartActivatesItSilently()
     {
         Button button = level.PressureButton(5, 5, () => fired++);
