@@ -59,6 +59,10 @@ public class DoTweenBridge : MonoBehaviour
     /// next one until all sections have started.
     /// </summary>
     IEnumerator DOTweenForGabis(){
+        // With every section already raised, nothing is left to raise until a reset.
+        if(bridgeSectionsCounter >= sections.Count){
+            yield break;
+        }
         if(littleBridges == true){
             sections[bridgeSectionsCounter].gameObject.GetComponent<SpriteRenderer>().enabled = true;
         }

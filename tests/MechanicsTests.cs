@@ -267,6 +267,13 @@ public class MechanicsTests : SceneTest
         Assert.Equal((new Vector3(5, 2), new Vector3(6, 0)), (Section(0), Section(1)));
         Level.Run(20);
         Assert.Equal(new Vector3(6, 3), Section(1));
+        // Asked again with every section raised, it has nothing left to raise.
+        System.IO.TextWriter console = System.Console.Out, log = new System.IO.StringWriter();
+        System.Console.SetOut(log);
+        bridge.StartBridgeCreation();
+        Level.Run(1);
+        System.Console.SetOut(console);
+        Assert.Equal("", log.ToString());
         Level.Set(bridge, "reset", true);
         Level.Run(1);
         Assert.Equal((new Vector3(5, 0), new Vector3(6, 0), 1f), (Section(0), Section(1), audio.volume));
