@@ -140,9 +140,16 @@ public class MenuController : MonoBehaviour, IPointerEnterHandler, IPointerExitH
         ignore.mode = Navigation.Mode.None;
 
 
+        // The first hovered option, so a hovered canvas or text label is passed over.
+        GameObject option = eventData.hovered.Find(hovered => hovered.GetComponent<Selectable>() != null);
+        if (option == null)
+        {
+            return;
+        }
+
         // While hovered, navigation is None so keys cannot move the selection away. OnPointerExit
         // restores Vertical.
-        es.SetSelectedGameObject(eventData.hovered[0]);
+        es.SetSelectedGameObject(option);
         es.currentSelectedGameObject.gameObject.GetComponent<Selectable>().navigation = ignore;
 
         OnChangedOption();

@@ -86,6 +86,7 @@ public class MenuTests : SceneTest
         Assert.Same(play, es.currentSelectedGameObject);
 
         PointerEventData hover = new PointerEventData(es);
+        hover.hovered.Add(Level.Make("Canvas", 0, 0));
         hover.hovered.Add(credits);
         menu.OnPointerEnter(hover);
         Assert.Same(credits, es.currentSelectedGameObject);
