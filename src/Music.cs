@@ -149,7 +149,7 @@ public class Music : MonoBehaviour
 	{
 		if (wasip != -1)
 		{
-			if (partLoaded[wasip] != part || partInQueue != part)
+			if (partLoaded[wasip] != part && partInQueue != part)
 			{
 				audioSource[wasip].loop = false;
 				partInQueue = part;

@@ -50,6 +50,10 @@ public class SoundTests : SceneTest
         Level.Run(100);
         Assert.True(a[0].isPlaying && a[0].loop);
         Assert.Equal("01", a[0].clip.name);
+        // The part already playing is not queued again.
+        music.Event_StartPart(Values(0, 0));
+        Level.Run(1);
+        Assert.True(a[0].loop);
 
         music.Event_StartPart(Values(1, 1));
         RunTo(a[0], "02", 30);
