@@ -14,7 +14,7 @@ public class Music : MonoBehaviour
 	int[] 		sectionLoaded = new int[2];
 	int[] 		partLoaded = new int[2];
 	int 		maxLayers;
-	int			wasip = -1;
+	int			activeSlot = -1;
 	int 		partInQueue = -1;
 	List<int> 	layersInQueue;
 	int 		lastPartPlayed = -1;
@@ -83,10 +83,10 @@ public class Music : MonoBehaviour
 		// A maxTimeLooping of 0 disables the automatic end.
 		if (maxTimeLooping != 0)
 		{
-			if (wasip != -1)
+			if (activeSlot != -1)
 			{
 				// The timer only runs while the looping section 1 is loaded in the active slot.
-				if(sectionLoaded[wasip] == 1)
+				if(sectionLoaded[activeSlot] == 1)
 					Timer();
 			}
 		}
@@ -101,14 +101,14 @@ public class Music : MonoBehaviour
 
 		// Dropping the loop lets the looping section finish so ChangeSection can hand over to the
 		// queued part.
-		if (partInQueue != -1 && wasip != -1)
+		if (partInQueue != -1 && activeSlot != -1)
 		{
-			if (audioSource[wasip].loop == true)
-				audioSource[wasip].loop = false;
+			if (audioSource[activeSlot].loop == true)
+				audioSource[activeSlot].loop = false;
 		}
 
 		// With nothing playing, a queued part starts at once.
-		if (partInQueue != -1 && wasip == -1)
+		if (partInQueue != -1 && activeSlot == -1)
 		{
 			StartPart(partInQueue, layersInQueue);
 			partInQueue = -1;
@@ -135,7 +135,7 @@ public class Music : MonoBehaviour
 		// Both slots idle means no part is active.
 		if (audioSource[0].clip == null && audioSource[1].clip == null)
 		{
-			wasip = -1;
+			activeSlot = -1;
 		}
 	}
 	#endregion
@@ -147,11 +147,11 @@ public class Music : MonoBehaviour
 	/// </summary>
 	void StartPart(int part, List<int> layers)
 	{
-		if (wasip != -1)
+		if (activeSlot != -1)
 		{
-			if (partLoaded[wasip] != part && partInQueue != part)
+			if (partLoaded[activeSlot] != part && partInQueue != part)
 			{
-				audioSource[wasip].loop = false;
+				audioSource[activeSlot].loop = false;
 				partInQueue = part;
 				layersInQueue = layers;
 			}
@@ -172,7 +172,7 @@ public class Music : MonoBehaviour
 
 				audioSource[i * 2].Play();
 
-				wasip = 0;
+				activeSlot = 0;
 			}
 			sectionLoaded[0] = 0;
 			partLoaded[0] = part;
@@ -186,14 +186,14 @@ public class Music : MonoBehaviour
 		if (layersInQueue != null)
 			layersInQueue.Clear();
 
-		if (wasip != -1)
+		if (activeSlot != -1)
 		{
 			for (int i = 0; i < maxLayers; i++)
 			{
-				audioSource[i * 2 + wasip].loop = false;
-				shouldEnd[wasip] = true;
+				audioSource[i * 2 + activeSlot].loop = false;
+				shouldEnd[activeSlot] = true;
 			}
-			shouldEnd[wasip] = true;
+			shouldEnd[activeSlot] = true;
 		}
 	}
 
@@ -207,11 +207,11 @@ public class Music : MonoBehaviour
 		{
 			int myLayer = layers[i];
 
-			if (wasip == 0)
+			if (activeSlot == 0)
 			{
 				StartCoroutine(FadeIn((myLayer * 2)));
 			}
-			else if (wasip == 1)
+			else if (activeSlot == 1)
 			{
 				StartCoroutine(FadeIn((myLayer * 2) + 1));
 			}
@@ -228,11 +228,11 @@ public class Music : MonoBehaviour
 		for (int i = 0; i < layers.Count; i++)
 		{
 			int myLayer = layers[i];
-			if (wasip == 0)
+			if (activeSlot == 0)
 			{
 				StartCoroutine(FadeOut(myLayer * 2));
 			}
-			else if (wasip == 1)
+			else if (activeSlot == 1)
 			{
 				StartCoroutine(FadeOut((myLayer * 2) + 1));
 			}
@@ -252,7 +252,7 @@ public class Music : MonoBehaviour
 		if (timePlayingTheSameLoop >= maxTimeLooping)
 		{
 			timePlayingTheSameLoop = 0;
-			lastPartPlayed = partLoaded[wasip];
+			lastPartPlayed = partLoaded[activeSlot];
 			Event_EndPart();
 		}
 	}
@@ -323,7 +323,7 @@ public class Music : MonoBehaviour
 				// the two overlap.
 				if (partInQueue != -1)
 				{
-					if (wasip == 0)
+					if (activeSlot == 0)
 					{
 						for (int i = 0; i < maxLayers; i++)
 						{
@@ -338,7 +338,7 @@ public class Music : MonoBehaviour
 							audioSource[i * 2 + 1].Play();
 						}
 
-						wasip = 1;
+						activeSlot = 1;
 						sectionLoaded[1] = 0;
 						partLoaded[1] = partInQueue;
 					}
@@ -357,7 +357,7 @@ public class Music : MonoBehaviour
 							audioSource[i * 2].Play();
 						}
 
-						wasip = 0;
+						activeSlot = 0;
 						sectionLoaded[0] = 0;
 						partLoaded[0] = partInQueue;
 					}
