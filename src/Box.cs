@@ -57,15 +57,13 @@ public class Box : MonoBehaviour {
                 case 3:
                     // The integer range 0 to 2 excludes 2, so movingSound and shakingSound each
                     // need at least two clips.
-                    int choose = Random.Range(0, 2);
-                    audioSource.clip = movingSound[choose];
+                    audioSource.clip = movingSound[Random.Range(0, 2)];
                     break;
                 case 4:
                     audioSource.clip = dropedSound;
                     break;
                 case 5:
-                    int choose2 = Random.Range(0, 2);
-                    audioSource.clip = shakingSound[choose2];
+                    audioSource.clip = shakingSound[Random.Range(0, 2)];
                     break;
                 default:
                     audioSource.clip = null;

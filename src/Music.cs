@@ -295,9 +295,7 @@ public class Music : MonoBehaviour
 	/// </summary>
 	IEnumerator ChangeSection(int asIndex)
 	{
-		int aux = sectionLoaded[asIndex];
-
-		switch (aux)
+		switch (sectionLoaded[asIndex])
 		{
 			case 0:
 				for (int i = 0; i < maxLayers; i++)

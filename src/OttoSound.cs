@@ -24,15 +24,13 @@ public class OttoSound: MonoBehaviour {
                 case 1:
                     // Random.Range with ints excludes the upper bound, so this picks index 0 to 4
                     // and walking must hold at least five clips.
-                    int choose = Random.Range(0, 5);
-                    audioSource.clip = walking[choose];
+                    audioSource.clip = walking[Random.Range(0, 5)];
                     break;
                 case 2:
                     audioSource.clip = drifting;
                     break;
                 case 4:
-                    int choose2 = Random.Range(0, 5);
-                    audioSource.clip = walking[choose2];
+                    audioSource.clip = walking[Random.Range(0, 5)];
                     break;
                 default:
                     audioSource.clip = null;
