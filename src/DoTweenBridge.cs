@@ -64,7 +64,7 @@ public class DoTweenBridge : MonoBehaviour
             yield break;
         }
         if(littleBridges == true){
-            sections[bridgeSectionsCounter].gameObject.GetComponent<SpriteRenderer>().enabled = true;
+            sections[bridgeSectionsCounter].GetComponent<SpriteRenderer>().enabled = true;
         }
         int section = bridgeSectionsCounter;
         // finalPosition needs an entry for every section, and only its y component is used.

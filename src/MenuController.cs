@@ -90,7 +90,7 @@ public class MenuController : MonoBehaviour, IPointerEnterHandler, IPointerExitH
         if (!isFirstTime)
         {
             var dB = defaultButton.GetComponent<RectTransform>();
-            dB.localScale = dB.localScale / 1.05f;
+            dB.localScale /= 1.05f;
         }
         isFirstTime = false;
 
@@ -111,14 +111,14 @@ public class MenuController : MonoBehaviour, IPointerEnterHandler, IPointerExitH
         defaultButton = es.currentSelectedGameObject;
 
         RectTransform rt = es.currentSelectedGameObject.GetComponent<RectTransform>();
-        rt.localScale = rt.localScale * 1.05f;
+        rt.localScale *= 1.05f;
     }
 
     public void OnSelectedOption(int clip)
     {
         // Must be paired with OnDeselectedOption so the size returns to where it was: 14 + 4 = 18,
         // then back to 14.
-        es.currentSelectedGameObject.GetComponentInChildren<Text>().fontSize = es.currentSelectedGameObject.GetComponentInChildren<Text>().fontSize + constSelectedTextSize;
+        es.currentSelectedGameObject.GetComponentInChildren<Text>().fontSize += constSelectedTextSize;
         audioSource.clip = ac[clip];
         audioSource.Play();
         // The first selection plays its clip and stops it at once, so the menu opens silently.
@@ -131,7 +131,7 @@ public class MenuController : MonoBehaviour, IPointerEnterHandler, IPointerExitH
 
     public void OnDeselectedOption()
     {
-        es.currentSelectedGameObject.GetComponentInChildren<Text>().fontSize = es.currentSelectedGameObject.GetComponentInChildren<Text>().fontSize - constSelectedTextSize;
+        es.currentSelectedGameObject.GetComponentInChildren<Text>().fontSize -= constSelectedTextSize;
     }
 
     public void OnPointerEnter(PointerEventData eventData)
@@ -150,7 +150,7 @@ public class MenuController : MonoBehaviour, IPointerEnterHandler, IPointerExitH
         // While hovered, navigation is None so keys cannot move the selection away. OnPointerExit
         // restores Vertical.
         es.SetSelectedGameObject(option);
-        es.currentSelectedGameObject.gameObject.GetComponent<Selectable>().navigation = ignore;
+        es.currentSelectedGameObject.GetComponent<Selectable>().navigation = ignore;
 
         OnChangedOption();
     }
@@ -160,7 +160,7 @@ public class MenuController : MonoBehaviour, IPointerEnterHandler, IPointerExitH
         Navigation restore = new Navigation();
         restore.mode = Navigation.Mode.Vertical;
 
-        es.currentSelectedGameObject.gameObject.GetComponent<Selectable>().navigation = restore;
+        es.currentSelectedGameObject.GetComponent<Selectable>().navigation = restore;
     }
 
     private void SelectWithInputSystem()
